@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component for placed bombs.
+/// </summary>
+public class Bomb : MonoBehaviour {
+}
