@@ -92,7 +92,7 @@ public class LevelsPackManager {
 
     public LevelAccessType GetLevelAccess (int shortNumber) {
         var levelAccess = levels[shortNumber - 1].access;
-        return LevelAccessType.open;
+        return levelAccess;
     }
 
     public int LevelDone (int stars) {
@@ -105,9 +105,8 @@ public class LevelsPackManager {
         }
 
         nextLevel = curLocalLevel.val + 1;
-        // lastLevel already contains the shift and it is added again here, so the cap is lastLevel
-        // + 2 * levelNumberShift in local terms.
-        if (nextLevel > lastLevel + levelNumberShift) {
+        // Caps at the pack's last level; lastLevel already contains the shift.
+        if (nextLevel > lastLevel - levelNumberShift) {
             nextLevel = nextLevel - 1;
         }
 
@@ -119,8 +118,7 @@ public class LevelsPackManager {
     }
 
     public void SetLevelAccess (int shortNumber, LevelAccessType access) {
-        // Unlike the getters, this indexes shortNumber directly with no -1.
-        levels[shortNumber].access = access;
+        levels[shortNumber - 1].access = access;
     }
 
     public bool HaveNextLevel () {
