@@ -44,9 +44,8 @@ public class ScrollMenu : Singleton<ScrollMenu> {
     }
 
     int GetSheetByLastLevel (int level) {
-        // Integer division into sheets of 24, e.g. level 30 is on sheet 1. Level 24 already falls
-        // on sheet 1.
-        return level / levlesPerSheet;
+        // Integer division into sheets of 24, e.g. level 30 is on sheet 1 and level 24 on sheet 0.
+        return (level - 1) / levlesPerSheet;
     }
 
     void ShowLastOpenedLevel () {
