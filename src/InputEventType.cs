@@ -1,0 +1,6 @@
+public enum InputEventType
+{
+    onDown,
+    onMove,
+    onUp
+}

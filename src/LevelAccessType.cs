@@ -1,0 +1,5 @@
+public enum LevelAccessType {
+    open,
+    close,
+    done
+}
