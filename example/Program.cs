@@ -176,7 +176,7 @@ public static class Program {
         }
         var mover = BombMover.instance;
         var color = mover.GetComponent<SpriteRenderer> ().color == mover.errorColor ? "red" : "white";
-        Console.WriteLine ($"level {GameController.curLevel}: bombs {BombButton.instance.bombsCount}, preview {(Vector2) mover.transform.position} {color}");
+        Console.WriteLine ($"level {GameManager.curLevelsPack.curLocalLevel.val}: bombs {BombButton.instance.bombsCount}, preview {(Vector2) mover.transform.position} {color}");
         foreach (var go in PlayerLoop.objects.Where (o => o.activeInHierarchy && (o.GetComponent<TouchObject> () != null || o.name == "Effect"))) {
             var body = go.GetComponent<Rigidbody2D> ();
             Console.WriteLine ($"  {go.name} {(Vector2) go.transform.position}" + (body != null ? $" mass {body.mass}" : ""));

@@ -3,13 +3,13 @@
 /// shortNumber - 1.
 /// </summary>
 public class LevelsPackManager {
-    public IntPrefs  curLocalLevel = new IntPrefs ("curLocalLevel", 1);
+    public IntPrefs  curLocalLevel;
     public IntPrefs lastOpenedLevel;
     public int levelNumberShift;
 
     public int curGlobalLevel {
         get {
-            return curLocalLevel.val + levelNumberShift;
+            return curLocalLevel.val - 1 + levelNumberShift;
         }
     }
     public int lastLevel;
@@ -27,7 +27,8 @@ public class LevelsPackManager {
         this.maxCountLevels = maxCountLevels;
         this.levelNumberShift = levelNumberShift;
         this.lastLevel = lastLevel + levelNumberShift;
-        // The key includes the pack name, so each pack keeps its own last opened level.
+        // The keys include the pack name, so each pack keeps its own current and last opened level.
+        curLocalLevel = new IntPrefs ("curLocalLevel" + packsName, 1);
         lastOpenedLevel = new IntPrefs ("lastOpenedLevel" + packsName, 1);
         levels = new LevelData[maxCountLevels];
         for (int i = 0; i < maxCountLevels; i++) {
@@ -122,7 +123,7 @@ public class LevelsPackManager {
     }
 
     public bool HaveNextLevel () {
-        return curLocalLevel.val <= maxCountLevels;
+        return curLocalLevel.val < maxCountLevels;
     }
 
     public void NextLevel () {
@@ -157,7 +158,7 @@ public class LevelsPackManager {
     }
 
     public int GetLastOpenedLevel () {
-        return lastOpenedLevel.val - levelNumberShift;
+        return lastOpenedLevel.val;
     }
 
     public int GetLastLevel () {

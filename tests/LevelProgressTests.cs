@@ -44,12 +44,16 @@ public class LevelProgressTests {
         pack.SetLevelAccess (3, open);
         Assert.Equal (new[] { open, close, open }, Access (pack, 3));
 
-        // The last level stays the next one.
+        // The last level stays the next one and has none after it.
         pack.curLocalLevel.val = 3;
+        Assert.False (pack.HaveNextLevel ());
         Assert.Equal (3, pack.LevelDone (2));
         Assert.Equal (3, pack.LevelDone (1));
 
+        // Local level 1 is global 24, the number it is stored under; the last opened level is local.
         pack.curLocalLevel.val = 1;
+        pack.lastOpenedLevel.val = 1;
+        Assert.Equal ((24, 1, true), (pack.curGlobalLevel, pack.GetLastOpenedLevel (), pack.HaveNextLevel ()));
         Assert.Equal (2, pack.LevelDone (3));
         Assert.Equal (new[] { done, open, done }, Access (pack, 3));
         Assert.Equal ((5, 2, false), (pack.StarsCount (), pack.CompletedLevels (), pack.isPackDone ()));

@@ -33,7 +33,7 @@ public class MenuTests {
         Scenes.Run ();
         Assert.Null (ScrollMenu.instance);
         Assert.NotNull (InputSystem.instance);
-        Assert.Equal ((5, 5, 5), (GameManager.curLevelsPack.curLocalLevel.val, GameManager.curLevelsPack.lastOpenedLevel.val, GameController.curLevel));
+        Assert.Equal ((5, 5, 4), (GameManager.curLevelsPack.curLocalLevel.val, GameManager.curLevelsPack.lastOpenedLevel.val, GameController.curLevel));
     }
 
     [Fact]
