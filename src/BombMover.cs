@@ -60,7 +60,10 @@ public class BombMover : MonoBehaviour {
 	}
 
     void OnReturnBack(){
-        // Tweens back to the bomb button, then hides and returns the bomb to the button's count.
+        // Stops following the pointer and ends the release subscription, so a later release cannot
+        // send it back twice; then tweens back to the bomb button, hides and returns the bomb.
+        isActive = false;
+        if(inputDispose!=null)inputDispose.Dispose();
         transform.DOMove(BombButton.instance.transform.position,0.5f).OnComplete(() => {
             Hide();
             BombButton.instance.ReturnBomb();
