@@ -24,6 +24,7 @@ public class AutoMass : MonoBehaviour {
     }
 
     void Update () {
-
+        // Picks up a sprite resize; the mass is recomputed only when the size changed.
+        size.Value = spriteRenderer.size;
     }
 }

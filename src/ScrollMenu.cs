@@ -55,8 +55,11 @@ public class ScrollMenu : Singleton<ScrollMenu> {
     }
 
     int GetStepByPos () {
-        // Rounds the scroll position to the nearest sheet and clamps it to 0..countMenu-1. With a
-        // single sheet menuStep is 0, so this divides by zero.
+        // Rounds the scroll position to the nearest sheet and clamps it to 0..countMenu-1. A single
+        // sheet (menuStep 0) is always step 0.
+        if (menuStep == 0) {
+            return 0;
+        }
         int stepResult = (int) (scroll.horizontalNormalizedPosition / menuStep);
         float curPosStep = (stepResult * menuStep);
         if (scroll.horizontalNormalizedPosition > (curPosStep + menuStep / 2f)) {
@@ -104,6 +107,7 @@ public class ScrollMenu : Singleton<ScrollMenu> {
     }
 
     public void SetPosition (int step) {
+        StopAllCoroutines ();
         StartCoroutine (GotoFixPosition (step));
     }
 
