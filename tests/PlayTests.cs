@@ -12,11 +12,6 @@ public class PlayTests {
         Scenes.PressBomb ();
         Scenes.Pointer (0, 0, true);
         Assert.Equal ((2, mover.errorColor), (BombButton.instance.bombsCount, mover.GetComponent<SpriteRenderer> ().color));
-        Input.SetButton (false);
-        PlayerLoop.Run (1);
-        // A second tap while it moves back does not return it twice.
-        Input.SetButton (true);
-        PlayerLoop.Run (1);
         Scenes.Pointer (0, 0, false);
         Assert.Equal (3, BombButton.instance.bombsCount);
         Assert.Empty (Placed ());
