@@ -9,7 +9,7 @@ public class BoolPrefs
     {
         this.tag = tag;
         // A missing key reads as 1, so every setting starts on until first written.
-        _val = PlayerPrefs.GetInt(tag, 1) == 1 ? true : false;
+        _val = PlayerPrefs.GetInt(tag, 1) == 1;
     }
 
     public bool val

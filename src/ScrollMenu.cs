@@ -112,7 +112,7 @@ public class ScrollMenu : Singleton<ScrollMenu> {
     }
 
     public void OnDrag (bool isDrag) {
-        if (isDrag == true) {
+        if (isDrag) {
             // Stops any running snap so it does not fight the user's drag; on release it snaps to
             // the nearest sheet.
             StopAllCoroutines ();
