@@ -55,7 +55,7 @@ public class BombMover : MonoBehaviour {
 	}
 
 	void OnPutBomb(Vector2 position){
-        GameObject bomb = Instantiate(bombPrefab, position, bombPrefab.transform.rotation);
+        Instantiate(bombPrefab, position, bombPrefab.transform.rotation);
 		Hide();
 	}
 

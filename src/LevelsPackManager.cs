@@ -92,8 +92,7 @@ public class LevelsPackManager {
     }
 
     public LevelAccessType GetLevelAccess (int shortNumber) {
-        var levelAccess = levels[shortNumber - 1].access;
-        return levelAccess;
+        return levels[shortNumber - 1].access;
     }
 
     public int LevelDone (int stars) {

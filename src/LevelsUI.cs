@@ -27,8 +27,7 @@ public class LevelsUI : MonoBehaviour {
     private void UpdateView () {
         var selectable = GetComponent<Selectable> ();
         GetComponentInChildren<TMP_Text> ().text = levelNumber.ToString ();
-        LevelAccessType access = LevelAccessType.close;
-        access = GameManager.curLevelsPack.GetLevelAccess (levelNumber);
+        LevelAccessType access = GameManager.curLevelsPack.GetLevelAccess (levelNumber);
 
         // Highlights the button of the current level. The color is never reset, so a button that
         // was highlighted before stays highlighted.
@@ -79,7 +78,6 @@ public class LevelsUI : MonoBehaviour {
             // unloads.
             SceneManager.LoadScene ("PlayScene");
             SoundManager.Button ();
-        } else {
         }
     }
 
