@@ -15,7 +15,7 @@ public class ScrollMenu : Singleton<ScrollMenu> {
     public float menuStep = 0.0f;
 
     public int curMenu = 0;
-    private int levlesPerSheet = 24;
+    private int levelsPerSheet = 24;
     public float pos;
 
     public MenuPoints mpoints;
@@ -45,7 +45,7 @@ public class ScrollMenu : Singleton<ScrollMenu> {
 
     int GetSheetByLastLevel (int level) {
         // Integer division into sheets of 24, e.g. level 30 is on sheet 1 and level 24 on sheet 0.
-        return (level - 1) / levlesPerSheet;
+        return (level - 1) / levelsPerSheet;
     }
 
     void ShowLastOpenedLevel () {
